@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using BrataRen.MergeDragons;
+using BrataRen.MergeDragons.Gui;
 
 /// <summary>
 /// Static registry of all LevelData keyed by Level ID, plus star totals across every level and home
@@ -154,7 +155,7 @@ public class LevelDataManager
 			return true;
 		}
 
-		if( Game.InLevelOrHome && Game.Instance.CurrentLevel.ID == LevelIDThatRewardsUnlockOn )
+		if( Game.InLevelOrHome && Game.Instance.CurrentLevel.LevelID == LevelIDThatRewardsUnlockOn )
 		{
 			return true;
 		}

@@ -1,0 +1,7 @@
+namespace BrataRen.MergeDragons
+{
+	public static class DEBUG
+	{
+		public static bool PrintSaveLoadMessages = false;
+	}
+}

@@ -1,0 +1,10 @@
+namespace BrataRen.MergeDragons
+{
+	public enum GoalChainID
+	{
+		NONE,
+		A,
+		B,
+		C,
+	}
+}
