@@ -1,0 +1,37 @@
+using System;
+using System.IO;
+using UnityEngine;
+using BrataRen.MergeDragons;
+using Xunit;
+
+[assembly: CollectionBehavior( DisableTestParallelization = true )]
+
+/// <summary>
+/// Each test starts from the shipped sheets, an empty save folder and no level being played.
+/// What GuiManager reports is kept in Errors.
+/// </summary>
+public abstract class LevelTestBase
+{
+	protected StringWriter Errors = new StringWriter();
+
+	protected LevelTestBase()
+	{
+		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Debug.isDebugBuild = true;
+		Game.Instance.CurrentLevel = null;
+		MatchObjectDefinition.LoadDefinitions();
+		EnemyScenarioDefinition.LoadScenarios();
+		LevelDataManager.ReloadFromSave();
+		Console.SetError( Errors );
+	}
+
+	protected static LevelData Level( string levelID )
+	{
+		return LevelDataManager.LevelData[ levelID ];
+	}
+
+	protected static void WriteSave( string file, string text )
+	{
+		File.WriteAllText( Path.Combine( Application.persistentDataPath, file ), text );
+	}
+}
