@@ -12,7 +12,7 @@ using BrataRen.MergeDragons.Gui;
 public class LevelData
 {
 	#region Member Variables
-	public static float k_goodTimeMultForDefaultBestTime;
+	public static float k_goodTimeMultForDefaultBestTime = 1.5f;
 	public static int k_baseWinsToReward1;
 	public static int k_baseWinsToReward2;
 	public static int k_baseWinsToReward3;
@@ -643,8 +643,8 @@ public class LevelData
 	/// </summary>
 	void NoSaveFile_SetDefaults()
 	{
-		BestTime = k_goodTimeMultForDefaultBestTime * TimeTarget_Good;
 		InitWithSaveFileData( new SaveData_LevelStats() );
+		BestTime = k_goodTimeMultForDefaultBestTime * TimeTarget_Good;
 	}
 
 	public bool HasProgressRewards
