@@ -13,15 +13,15 @@ public class LevelData
 {
 	#region Member Variables
 	public static float k_goodTimeMultForDefaultBestTime = 1.5f;
-	public static int k_baseWinsToReward1;
-	public static int k_baseWinsToReward2;
-	public static int k_baseWinsToReward3;
-	public static int k_winRequirementIncrement;
+	public static int k_baseWinsToReward1 = 3;
+	public static int k_baseWinsToReward2 = 5;
+	public static int k_baseWinsToReward3 = 8;
+	public static int k_winRequirementIncrement = 2;
 	public static RangeI k_countRangePerNormalFreeItem;
 	public static float k_chanceOfFreeEggChest;
 	public static float k_chanceOfFreeEggVaultInsteadOfChest;
-	public static string k_levelProgressReward2 = string.Empty;
-	public static string k_levelProgressReward3 = string.Empty;
+	public static string k_levelProgressReward2 = "ProgressReward_Chest";
+	public static string k_levelProgressReward3 = "ProgressReward_Vault";
 	public const float k_secondsFor_VeryQuick = 60f;
 	public const float k_secondsFor_Quick = 180f;
 	public const float k_secondsFor_Medium = 360f;

@@ -104,27 +104,34 @@ public class LevelDataManager
 
 	/// <summary>
 	/// Home areas count their saved stars. A home area whose HomeStats is null falls to the level
-	/// branch and adds MaxStarsAchieved instead. The "possible" totals are never updated here.
+	/// branch and adds MaxStarsAchieved instead. The "possible" totals add each one's MaxStars the
+	/// same way.
 	/// </summary>
 	static void ReTallyNumStarsEarned()
 	{
 		int counter = 0;
 		int counter2 = 0;
+		int possible = 0;
+		int possible2 = 0;
 		
 		foreach( LevelData data in LevelData.Values )
 		{
 			if( data.IsAHomeArea && data.HomeStats != null )
 			{
 				counter2 += data.HomeStats.m_starsEarned;
+				possible2 += data.MaxStars;
 			}
 			else
 			{
 				counter += data.MaxStarsAchieved;
+				possible += data.MaxStars;
 			}
 		}
 		
 		TotalLevelStarsEarned = counter;
 		TotalHomeStarsEarned = counter2;
+		TotalLevelStarsPossible = possible;
+		TotalHomeStarsPossible = possible2;
 	}
 
 	public static int GetTotalDragonPowerInAllCamps()

@@ -30,6 +30,18 @@ public abstract class LevelTestBase
 		return LevelDataManager.LevelData[ levelID ];
 	}
 
+	/// <summary>
+	/// A level made by the constructor from a one-row sheet of the given columns and values.
+	/// </summary>
+	protected static LevelData TestLevel( string columns, string values )
+	{
+		string folder = Path.Combine( AppContext.BaseDirectory, "Resources", "_Data_Test" );
+		Directory.CreateDirectory( folder );
+		File.WriteAllText( Path.Combine( folder, "Levels.txt" ), columns + "\n" + values + "\n" );
+
+		return new LevelData( new ExcelTextDatabase( "_Data_Test", "Levels" ).Rows[ 0 ] );
+	}
+
 	protected static void WriteSave( string file, string text )
 	{
 		File.WriteAllText( Path.Combine( Application.persistentDataPath, file ), text );

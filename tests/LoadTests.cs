@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using BrataRen.MergeDragons;
 using Xunit;
@@ -36,11 +35,7 @@ public class LoadTests : LevelTestBase
 	[Fact]
 	public void LevelData_ClampsAndReportsABadSoundIndex()
 	{
-		string folder = Path.Combine( System.AppContext.BaseDirectory, "Resources", "_Data_Test" );
-		Directory.CreateDirectory( folder );
-		File.WriteAllText( Path.Combine( folder, "Levels.txt" ), "Level ID\tLevel Complete Sound Index\nLevel_Test\t9\n" );
-
-		LevelData level = new LevelData( new ExcelTextDatabase( "_Data_Test", "Levels" ).Rows[ 0 ] );
+		LevelData level = TestLevel( "Level ID\tLevel Complete Sound Index", "Level_Test\t9" );
 
 		Assert.Equal( 1, level.LevelCompleteSoundIndex );
 		Assert.Contains( "Unsupported Level Complete Music Index: 9", Errors.ToString() );
