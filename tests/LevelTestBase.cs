@@ -16,7 +16,10 @@ public abstract class LevelTestBase
 
 	protected LevelTestBase()
 	{
-		Application.persistentDataPath = Directory.CreateTempSubdirectory().FullName;
+		Application.persistentDataPath = Path.Combine( Path.GetTempPath(), "LevelDataTests" );
+		if( Directory.Exists( Application.persistentDataPath ) )
+			Directory.Delete( Application.persistentDataPath, true );
+		Directory.CreateDirectory( Application.persistentDataPath );
 		Debug.isDebugBuild = true;
 		Game.Instance.CurrentLevel = null;
 		MatchObjectDefinition.LoadDefinitions();
