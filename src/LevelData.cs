@@ -168,8 +168,7 @@ public class LevelData
 
 		// The cast truncates toward zero. A pct just under 1 therefore never returns maxPossible,
 		// which only the unbeaten no-star case can return.
-		int deadLvl = (int)(pct * maxPossible);
-		return deadLvl;
+		return (int)(pct * maxPossible);
 	}
 
 	/// <summary>
@@ -685,8 +684,7 @@ public class LevelData
 	/// </summary>
 	public int GetCurrentProgressRewardNumber()
 	{
-		int currentLevel = (NumProgressRewardsCollected % 3) + 1;
-		return currentLevel;
+		return (NumProgressRewardsCollected % 3) + 1;
 	}
 
 	public int GetProgressToProgressReward()
@@ -700,7 +698,7 @@ public class LevelData
 	/// </summary>
 	public float GetProgressPercentToProgressReward()
 	{
-		return (float) TimesWonSinceLastReward / (float) GetTotalWinsNeededForThisProgressReward();
+		return (float) TimesWonSinceLastReward / GetTotalWinsNeededForThisProgressReward();
 	}
 
 	public int GetWinsNeededForNextReward()
@@ -889,7 +887,7 @@ public class LevelData
 
 		// The sheet value is passed through the chalice test manager, which may replace it for
 		// this level.
-		EnergyCost = BrataRen.MergeDragons.ChaliceTestManager.GetChaliceCostForLevel( LevelID, (int) row[ "Energy Cost" ] );
+		EnergyCost = ChaliceTestManager.GetChaliceCostForLevel( LevelID, (int) row[ "Energy Cost" ] );
 
 		TomeTipID = (string)row[ "Tome Tip" ];
 		ShowArrowOnTomeTip = (bool) row[ "Show Arrow on Tome Tip" ];
