@@ -660,10 +660,10 @@ public class LevelData
 		if( !HasProgressRewards )
 			return string.Empty;
 		
-		int currentLevel = GetCurrentProgressRewardNumber();
-		if( currentLevel == 3 )
+		int rewardNumber = GetCurrentProgressRewardNumber();
+		if( rewardNumber == 3 )
 			return k_levelProgressReward3;
-		else if( currentLevel == 2 )
+		else if( rewardNumber == 2 )
 			return k_levelProgressReward2;
 		
 		return LevelProgressReward1;
@@ -715,13 +715,13 @@ public class LevelData
 		if( !HasProgressRewards )
 			return int.MaxValue;
 		
-		int currentLevel = GetCurrentProgressRewardNumber();
+		int rewardNumber = GetCurrentProgressRewardNumber();
 		int numCycles = NumProgressRewardsCollected / 3;
 		int extraReqdForThisCycle = numCycles * k_winRequirementIncrement;
 		
-		if( currentLevel == 1 )
+		if( rewardNumber == 1 )
 			return k_baseWinsToReward1 + extraReqdForThisCycle;
-		else if( currentLevel == 2 )
+		else if( rewardNumber == 2 )
 			return k_baseWinsToReward2 + extraReqdForThisCycle;
 		// always three, the third reward is repeated.
 		return k_baseWinsToReward3 + extraReqdForThisCycle;

@@ -109,44 +109,44 @@ public class LevelDataManager
 	/// </summary>
 	static void ReTallyNumStarsEarned()
 	{
-		int counter = 0;
-		int counter2 = 0;
-		int possible = 0;
-		int possible2 = 0;
+		int levelStars = 0;
+		int homeStars = 0;
+		int levelStarsPossible = 0;
+		int homeStarsPossible = 0;
 		
 		foreach( LevelData data in LevelData.Values )
 		{
 			if( data.IsAHomeArea && data.HomeStats != null )
 			{
-				counter2 += data.HomeStats.m_starsEarned;
-				possible2 += data.MaxStars;
+				homeStars += data.HomeStats.m_starsEarned;
+				homeStarsPossible += data.MaxStars;
 			}
 			else
 			{
-				counter += data.MaxStarsAchieved;
-				possible += data.MaxStars;
+				levelStars += data.MaxStarsAchieved;
+				levelStarsPossible += data.MaxStars;
 			}
 		}
 		
-		TotalLevelStarsEarned = counter;
-		TotalHomeStarsEarned = counter2;
-		TotalLevelStarsPossible = possible;
-		TotalHomeStarsPossible = possible2;
+		TotalLevelStarsEarned = levelStars;
+		TotalHomeStarsEarned = homeStars;
+		TotalLevelStarsPossible = levelStarsPossible;
+		TotalHomeStarsPossible = homeStarsPossible;
 	}
 
 	public static int GetTotalDragonPowerInAllCamps()
 	{
-		int counter = 0;
+		int dragonPower = 0;
 		
 		foreach( LevelData data in LevelData.Values )
 		{
 			if( data.IsAHomeArea && data.HomeStats != null )
 			{
-				counter += data.HomeStats.m_dragonPower;
+				dragonPower += data.HomeStats.m_dragonPower;
 			}
 		}
 		
-		return counter;
+		return dragonPower;
 	}
 
 	/// <summary>
@@ -216,17 +216,17 @@ public class LevelDataManager
 	/// <summary>
 	/// Reports and returns null for an unknown ID, so callers must check for null.
 	/// </summary>
-	public LevelData this[ string indexer ] 
+	public LevelData this[ string levelID ] 
 	{
 		get
 		{
 
-			if( LevelData.ContainsKey( indexer ) )
+			if( LevelData.ContainsKey( levelID ) )
 			{
-				return LevelData[ indexer ];
+				return LevelData[ levelID ];
 			}
 			
-			GuiManager.ErrorMessage( "Trying to access data for a level [" + indexer + "] that doesn't have data." );
+			GuiManager.ErrorMessage( "Trying to access data for a level [" + levelID + "] that doesn't have data." );
 
 			return null;
 		}
